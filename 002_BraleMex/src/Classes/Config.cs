@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using BraleMex.UserControls;
-using BraleMex.myObjects;
 
 namespace BraleMex.Classes
 {
