@@ -443,12 +443,20 @@ namespace BraleMex.Classes
             requestData.fromdate = fromdate.ToString("yyyyMMddHHmmss");
             requestData.todate = todate.ToString("yyyyMMddHHmmss");
             string request = util.base64Encode(requestData.ToXmlString());
-            string encrypt_request = util.EncryptRSA(request);
+            string encrypt_request = request;
+            if (GlobalVariables.USING_RSA.Equals("1"))
+            {
+                encrypt_request = util.EncryptRSA(request);
+            }
             byte[] encrypt_bytes = compressUtil.Compress(System.Text.Encoding.UTF8.GetBytes(encrypt_request));
             byte[] decrypt_bytes;
             byte[] return_bytes = getCustomerRequest(encrypt_bytes);
             decrypt_bytes = compressUtil.Decompress(return_bytes);
-            string decrypt_response = util.DecryptRSA(Encoding.UTF8.GetString(decrypt_bytes));
+            string decrypt_response = Encoding.UTF8.GetString(decrypt_bytes);
+            if (GlobalVariables.USING_RSA.Equals("1"))
+            {
+                decrypt_response = util.DecryptRSA(decrypt_response);
+            }
             myHistotyResponse = new MyHistotyResponse(util.base64Decode(decrypt_response));
             return myHistotyResponse;
         }

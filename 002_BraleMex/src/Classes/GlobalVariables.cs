@@ -62,7 +62,7 @@ namespace BraleMex.Classes
         public static int PRINT_A4_SIZE = 20;
 
         //IMAGE Position
-        public static string IMAGE_FOLDER = Application.StartupPath + "\\Images\\";
+        public static string IMAGE_FOLDER = System.IO.Path.Combine(Application.StartupPath, "Images") + System.IO.Path.DirectorySeparatorChar;
         
         // Nội dung phiếu in
         public static string PRINT_ADVERTISE1 = "";

@@ -1322,13 +1322,14 @@ namespace BraleMex.Classes
         public Image getImageFromFile(string imageFile)
         {
             Image image;
+            imageFile = imageFile.Replace('\\', Path.DirectorySeparatorChar);
             if (File.Exists(imageFile))
             {
                 image = Image.FromFile(imageFile);
             }
             else
             {
-                image = Image.FromFile(Application.StartupPath + "\\Default.png");
+                image = Image.FromFile(Path.Combine(Application.StartupPath, "Default.png"));
             }
             return image;
         }
