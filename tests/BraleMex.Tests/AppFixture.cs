@@ -37,6 +37,8 @@ namespace BraleMex.Tests
             Server = new PayServer.PayServer(18180 + new Random().Next(500), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.xml"), Path.Combine(Folder, "journal.sql"));
             Server.Start();
 
+            // The test host is not beside the program, so its settings file is named here.
+            GlobalVariables.INIFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XPay.ini");
             GlobalVariables.LoadAllParameter();
             GlobalVariables.CALVOTOService = new ObvenixPayService { Url = Server.BaseUrl + "/ObvenixPayService.asmx" };
             GlobalVariables.CALVOTOCustomer = new Customer { Url = Server.BaseUrl + "/Customer.asmx" };
