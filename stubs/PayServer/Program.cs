@@ -531,7 +531,7 @@ namespace PayServer
             StringBuilder html = new StringBuilder();
             string title = req.reqtype == "sumreport" ? "Báo cáo tổng hợp" : req.reqtype == "detailreport" ? "Báo cáo chi tiết" : "Báo cáo bán hàng";
             html.Append("<html><head><meta charset=\"utf-8\"><title>" + title + "</title></head><body>");
-            html.Append("<h2>" + title + "</h2><p>Đại lý: " + WebUtility.HtmlEncode(agent.account_name) + " (" + agent.accountid + ")<br>Từ " + from.ToString("dd/MM/yyyy HH:mm:ss") + " đến " + to.ToString("dd/MM/yyyy HH:mm:ss") + (type.Length > 0 ? "<br>Loại GD: " + type : "") + "</p><table border=\"1\">");
+            html.Append("<h2>" + title + "</h2><p>Đại lý: " + System.Security.SecurityElement.Escape(agent.account_name) + " (" + agent.accountid + ")<br>Từ " + from.ToString("dd/MM/yyyy HH:mm:ss") + " đến " + to.ToString("dd/MM/yyyy HH:mm:ss") + (type.Length > 0 ? "<br>Loại GD: " + type : "") + "</p><table border=\"1\">");
             if (req.reqtype == "sumreport")
             {
                 html.Append("<tr><th>Loại GD</th><th>Số GD</th><th>Số tiền</th></tr>");
@@ -564,7 +564,7 @@ namespace PayServer
 
         private static string Row(params string[] cells)
         {
-            return "<tr>" + string.Concat(cells.Select(c => "<td>" + WebUtility.HtmlEncode(c) + "</td>")) + "</tr>";
+            return "<tr>" + string.Concat(cells.Select(c => "<td>" + System.Security.SecurityElement.Escape(c) + "</td>")) + "</tr>";
         }
         #endregion
 
