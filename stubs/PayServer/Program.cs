@@ -394,9 +394,9 @@ namespace PayServer
         {
             double fee = double.Parse(sysparams["SMS_FEE"], CultureInfo.InvariantCulture);
             if (TelcoOf(req.topup_account) == null)
-                return Reply(req, "2", "Số điện thoại " + req.topup_account + " không hợp lệ.");
+                return Refuse(agent, req, "2", "Số điện thoại " + req.topup_account + " không hợp lệ.");
             if (agent.balance < fee)
-                return Reply(req, "3", "Số dư tài khoản không đủ.");
+                return Refuse(agent, req, "3", "Số dư tài khoản không đủ.");
             Trans trans = new Trans { agent = agent, reqtype = "sendsms", product_type = "SMS", topup_account = req.topup_account, price = fee, amount = fee, quantity = 1, sms_content = utils.base64Encode(req.content ?? ""), time = DateTime.Now, message = "Gửi tin nhắn thành công" };
             Record(trans, -fee);
             return Describe(trans, req.reqtype);
@@ -411,14 +411,14 @@ namespace PayServer
             string product = req.product_type ?? "";
             int value;
             if (!int.TryParse(req.amount, out value) || value <= 0)
-                return Reply(req, "5", "Số tiền nạp không hợp lệ.");
+                return Refuse(agent, req, "5", "Số tiền nạp không hợp lệ.");
             if (product.Length < 4 || TelcoOf(req.topup_account) != product.Substring(0, 4))
-                return Reply(req, "4", "Số thuê bao " + req.topup_account + " không thuộc mạng " + product + ".");
+                return Refuse(agent, req, "4", "Số thuê bao " + req.topup_account + " không thuộc mạng " + product + ".");
             Discount discount = discounts.rec.FirstOrDefault(d => d.product_id == product);
             double percent = discount == null ? 0 : double.Parse(discount.discount_topup_percent, CultureInfo.InvariantCulture);
             double debit = value - value * percent / 100;
             if (agent.balance < debit)
-                return Reply(req, "3", "Số dư tài khoản không đủ.");
+                return Refuse(agent, req, "3", "Số dư tài khoản không đủ.");
             Trans trans = new Trans { agent = agent, reqtype = "topupbatch", product_type = product, topup_account = req.topup_account, topup_value = value.ToString(), price = value, amount = debit, quantity = 1, time = DateTime.Now, message = "Nạp tiền thành công" };
             Record(trans, -debit);
             return Describe(trans, req.reqtype);
@@ -567,6 +567,23 @@ namespace PayServer
             return "<tr>" + string.Concat(cells.Select(c => "<td>" + System.Security.SecurityElement.Escape(c) + "</td>")) + "</tr>";
         }
         #endregion
+
+        /// <summary>
+        /// A refused transaction: nothing is debited, and the answer carries the unchanged balance.
+        /// </summary>
+        private static ResponseData Refuse(Agent agent, RequestData req, string state, string message)
+        {
+            ResponseData res = Reply(req, state, message);
+            res.accountid = agent.accountid;
+            res.balance = Money(agent.balance);
+            res.amount = "0";
+            res.topup_account = req.topup_account;
+            res.topup_value = req.amount;
+            res.product_type = req.product_type;
+            res.transtime = DateTime.Now.ToString("yyyyMMddHHmmss");
+            res.ord = "0";
+            return res;
+        }
 
         private static ResponseData Reply(RequestData req, string state, string message)
         {
