@@ -196,6 +196,11 @@ namespace PayServer
                     body = BlankPng();
                     contentType = "image/png";
                 }
+                else if (path == "/files/sms_example.xls" || path == "/files/topup_example.xls")
+                {
+                    body = ExampleList(path.Contains("sms") ? "Nội dung tin nhắn" : "10000");
+                    contentType = "application/vnd.ms-excel";
+                }
                 else if (path.StartsWith("/report/") && Reports.ContainsKey(path.Substring(8)))
                 {
                     body = Encoding.UTF8.GetBytes(Reports[path.Substring(8)]);
@@ -244,6 +249,21 @@ namespace PayServer
                     new XElement(tempuri + (operation + "Response"),
                         new XElement(tempuri + (operation + "Result"), result))));
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + answer.ToString(SaveOptions.DisableFormatting);
+        }
+
+        /// <summary>
+        /// The example .xls list the batch screens link to: a phone number and a second column.
+        /// </summary>
+        private static byte[] ExampleList(string second)
+        {
+            string file = Path.GetTempFileName();
+            CreateExcelDoc doc = new CreateExcelDoc();
+            doc.addData(1, 1, "'0912345678", "A1", "A1", "@");
+            doc.addData(1, 2, second, "B1", "B1", "");
+            doc.SaveToFile(file);
+            byte[] bytes = File.ReadAllBytes(file);
+            File.Delete(file);
+            return bytes;
         }
 
         private byte[] BlankPng()
