@@ -110,6 +110,7 @@ namespace BraleMex.Forms
             Thread thread;
             TopupBatchObject topupObject;
             int totalAmount = 0;
+            string resultFile;
 
             if (!GlobalVariables.ALREADY_LOGIN)
             {
@@ -137,9 +138,10 @@ namespace BraleMex.Forms
                 queue.Enqueue(topupObject);
             }
 
+            resultFile = getFileName();
             try
             {
-                process.MerchantTopupBatch(lvwInput.Items[0].SubItems[1].Text, queue.Count, 0, 1, txtFile.Text.Trim(), getFileName(), totalAmount);
+                process.MerchantTopupBatch(lvwInput.Items[0].SubItems[1].Text, queue.Count, 0, 1, txtFile.Text.Trim(), resultFile, totalAmount);
             }
             catch (Exception) { }
 
@@ -159,7 +161,7 @@ namespace BraleMex.Forms
             batch = new ThreadTopupBatch();
             batch.QUEUE_TOPUPBATCH = queue;
             batch.QueueIndex = 0;
-            batch.textFileToWrite = new StreamWriter(getFileName(), true);
+            batch.textFileToWrite = new StreamWriter(resultFile, true);
             thread = new Thread(batch.DoExecuteTopup);
             thread.IsBackground = true;
             thread.Start();
