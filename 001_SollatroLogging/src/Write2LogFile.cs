@@ -8,12 +8,12 @@ namespace Sollatro.Logging
 {
 	/// <summary>
 	/// Queues LogInfo entries from callers and drains them to a daily log file under a yyyyMM
-	/// folder. The Queue is not synchronized, so enqueuing and draining on different threads rely
-	/// on no shared lock here.
+	/// folder. The Queue is synchronized, since callers enqueue on their own threads while the
+	/// writer thread drains it.
 	/// </summary>
 	public class Write2LogFile
 	{
-		public Queue LOG_THREAD_QUEUE = new Queue(10000);			
+		public Queue LOG_THREAD_QUEUE = Queue.Synchronized(new Queue(10000));			
 		public char TAB_CHAR = '\t';
 		public string LOG_FOLDER = "";		
 		public string LOG_FILE_PREFIX = "log_";		
@@ -56,20 +56,26 @@ namespace Sollatro.Logging
 			// the next day's file.
 			while (true){ //เขียนถ้าวันที่เท่ากันกับปัจจุบัน
 				if (!LogDate.Equals(System.DateTime.Today)){ //log file's date change
-					LogDate = System.DateTime.Today;
 					wNewFolder = LOG_FOLDER;
 					if (!wNewFolder.EndsWith("\\")) wNewFolder += "\\";
 					wNewFolder += System.DateTime.Now.ToString("yyyyMM")+"\\";
-					wFolder = Directory.CreateDirectory(wNewFolder);
-					LogFile.Close();
-					// Unlike the first open, this reopen has no retry, so a locked file throws
-					// here and ends the loop.
-					LogFile = new StreamWriter( wNewFolder + LOG_FILE_PREFIX + System.DateTime.Now.ToString("yyyyMMdd") + ".log",true);
+					// The old file is closed only once the new day's file is open; until then
+					// entries go on to the old file and the open is tried again on the next pass.
+					try{
+						wFolder = Directory.CreateDirectory(wNewFolder);
+						StreamWriter wNewLogFile = new StreamWriter( wNewFolder + LOG_FILE_PREFIX + System.DateTime.Now.ToString("yyyyMMdd") + ".log",true);
+						LogFile.Close();
+						LogFile = wNewLogFile;
+						LogDate = System.DateTime.Today;
+					}
+					catch (Exception e){
+					}
 				}
 
 				while (LOG_THREAD_QUEUE.Count > 0){
 					// The entry stays out of the queue while it is written, so a failed write
-					// re-enqueues it at the tail and it is retried after newer entries.
+					// re-enqueues it at the tail and leaves the drain until the next pass, after
+					// the pause and the date check.
 					log = (LogInfo) LOG_THREAD_QUEUE.Dequeue();
 					try{					
 						StringBuilder wLogStr = new StringBuilder();
@@ -95,6 +101,7 @@ namespace Sollatro.Logging
 					}
 					catch (Exception ex){
 						LOG_THREAD_QUEUE.Enqueue(log);
+						break;
 					}
 					Thread.Sleep(10);				
 				}
@@ -136,13 +143,20 @@ namespace Sollatro.Logging
 			}
 			while (true){ //เขียนถ้าวันที่เท่ากันกับปัจจุบัน
 				if (!LogDate.Equals(System.DateTime.Today)){ //log file's date change
-					LogDate = System.DateTime.Today;
 					wNewFolder = LOG_FOLDER;
 					if (!wNewFolder.EndsWith("\\")) wNewFolder += "\\";
 					wNewFolder += System.DateTime.Now.ToString("yyyyMM")+"\\";
-					wFolder = Directory.CreateDirectory(wNewFolder);
-					LogFile.Close();
-					LogFile = new StreamWriter( wNewFolder + LOG_FILE_PREFIX + System.DateTime.Now.ToString("yyyyMMdd") + ".log",true);
+					// The old file is closed only once the new day's file is open; until then
+					// entries go on to the old file and the open is tried again on the next pass.
+					try{
+						wFolder = Directory.CreateDirectory(wNewFolder);
+						StreamWriter wNewLogFile = new StreamWriter( wNewFolder + LOG_FILE_PREFIX + System.DateTime.Now.ToString("yyyyMMdd") + ".log",true);
+						LogFile.Close();
+						LogFile = wNewLogFile;
+						LogDate = System.DateTime.Today;
+					}
+					catch (Exception e){
+					}
 				}
 
 				while (LOG_THREAD_QUEUE.Count > 0){
@@ -165,6 +179,7 @@ namespace Sollatro.Logging
 					}
 					catch (Exception ex){
 						LOG_THREAD_QUEUE.Enqueue(log);
+						break;
 					}
 					Thread.Sleep(10);				
 				}
