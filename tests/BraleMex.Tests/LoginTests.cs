@@ -37,6 +37,14 @@ namespace BraleMex.Tests
         }
 
         [Fact]
+        public void A_response_keeps_both_discount_codes()
+        {
+            ResponseData response = new ResponseData("<res><state>0</state><discount_code>4</discount_code><discount_code_topup>2.5</discount_code_topup></res>");
+            Assert.Equal("4", response.discount_code);
+            Assert.Equal("2.5", response.discount_code_topup);
+        }
+
+        [Fact]
         public void Wrong_password_shows_the_server_message_and_logout_clears_the_status_bar()
         {
             using (Dialogs dialogs = new Dialogs(AppFixture.User, "wrong", AppFixture.User, AppFixture.Password))

@@ -29,8 +29,7 @@ namespace BraleMex.Classes
             TextReader reader = new StringReader(xmlResponse);
 
 
-            // Only values that are copied below appear on this instance. discount_code_topup is
-            // never copied, so it is null after construction even when the XML contains it.
+            // Only values that are copied below appear on this instance.
             ResponseData obj = (ResponseData)xmlSearializer.Deserialize(reader);
 
             this.reqtype = obj.reqtype;
@@ -58,6 +57,7 @@ namespace BraleMex.Classes
             this.chi_nhanh = obj.chi_nhanh;
             this.ma_so_thue = obj.ma_so_thue;
             this.discount_code = obj.discount_code;
+            this.discount_code_topup = obj.discount_code_topup;
             this.created_time = obj.created_time;
             this.trans_type = obj.trans_type;
             this.dai_dien = obj.dai_dien;
