@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using BraleMex.Classes;
 using BraleMex.Forms;
 using Xunit;
 
@@ -59,6 +60,15 @@ namespace BraleMex.Tests
             }
         }
 
+        [Fact]
+        public void A_refused_top_up_without_order_number_or_value_is_shown_and_its_receipt_built()
+        {
+            ResponseData refused = new ResponseData("<res><reqtype>topup</reqtype><state>4</state><message>Số thuê bao không hợp lệ.</message><topup_account>0912345678</topup_account><topup_value></topup_value><transtime>20261213101500</transtime></res>");
+            Utils utils = new Utils();
+            Assert.Contains("Số thứ tự        : " + Environment.NewLine, utils.GetDisplayTransaction("topup", refused, 0));
+            Assert.Contains("Số tiền nạp : 0", utils.GetPrintTextTransaction("topup", refused, 0));
+        }
+
         private static string[] NewPdfs(Dialogs dialogs, Action print, int count)
         {
             string folder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
@@ -108,7 +118,7 @@ namespace BraleMex.Tests
                 UI.Call(form, "btnPrintTEXT_Click");
                 Assert.Empty(dialogs.Messages);
                 string[] lines = File.ReadAllLines(export);
-                Assert.Equal("Serial\tCode\tExpDate\tOrd\tTrace", lines[0]);
+                Assert.Equal("Serial\tCode\tExpDate\tFaceValue\tOrd\tTrace", lines[0]);
                 Assert.Equal(prepaid.cards[0].serial + "\t11112222333344\t31/12/2029\t10000\t" + prepaid.ord + "\t" + prepaid.trace, lines[1]);
                 Assert.Equal(4, lines.Length);
             }

@@ -505,7 +505,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                     sb.Append("Loại GD          : " + trans_type);
@@ -542,7 +542,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Số GD Nhà mạng   : " + response.partnertrace);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
@@ -573,7 +573,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Số GD Nhà mạng   : " + response.partnertrace);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
@@ -611,7 +611,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                     sb.AppendLine("Mã đại lý nhận   : " + response.account_number2);
@@ -631,7 +631,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Số GD Nhà mạng   : " + response.partnertrace);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
@@ -663,7 +663,7 @@ namespace BraleMex.Classes
                         sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                         sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                         sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                        sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                        sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                         sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                         sb.AppendLine("Loại thẻ         : " + response.product_type);
@@ -685,7 +685,7 @@ namespace BraleMex.Classes
                         sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                         sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                         sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                        sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                        sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                         sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                         sb.AppendLine("Loại thẻ         : " + response.product_type);
@@ -705,7 +705,7 @@ namespace BraleMex.Classes
                         }
                         sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                         sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                        sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                        sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                         sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                         sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
@@ -725,7 +725,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                     sb.AppendLine("Số ĐT nhận       : " + response.topup_account);
@@ -745,7 +745,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Số GD Nhà mạng   : " + response.partnertrace);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
@@ -770,10 +770,12 @@ namespace BraleMex.Classes
             StringBuilder sb;
             string sBalance = "";
             string sAmount = "";
+            string sOrd = "";
             Utils ut = new Utils();
 
             if (response.balance != null) sBalance = double.Parse(response.balance, new CultureInfo("en-US")).ToString("N0");
             if (response.amount != null) sAmount = double.Parse(response.amount, new CultureInfo("en-US")).ToString("N0");
+            if (response.ord != null) sOrd = response.ord.PadLeft(6, '0');
 
             sb = new StringBuilder();
             switch (trans_type)
@@ -791,7 +793,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                     sb.Append("Loại GD          : " + trans_type);
@@ -809,7 +811,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                     sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số dư : " + sBalance);
-                    sb.AppendLine("Số thứ tự : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự : " + sOrd);
                     sb.AppendLine("Số giao dịch : " + response.tracenumber);
                     sb.Append("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
                     break;
@@ -829,20 +831,20 @@ namespace BraleMex.Classes
                         case "80":
                             sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                            sb.AppendLine("Số thứ tự : " + response.ord.PadLeft(6, '0') + "; Số giao dịch : " + response.tracenumber);
+                            sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch : " + response.tracenumber);
                             sb.AppendLine("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
                             sb.AppendLine("Mạng : " + response.product_type + "; SĐT / TK nạp: " + response.topup_account);
-                            sb.Append("Số tiền nạp : " + int.Parse(response.topup_value).ToString("N0"));
+                            sb.Append("Số tiền nạp : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
                         default:
                             sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                            sb.AppendLine("Số thứ tự : " + response.ord.PadLeft(6, '0'));
+                            sb.AppendLine("Số thứ tự : " + sOrd);
                             sb.AppendLine("Số giao dịch : " + response.tracenumber);
                             sb.AppendLine("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
                             sb.AppendLine("Mạng : " + response.product_type);
                             sb.AppendLine("SĐT/TK nạp : " + response.topup_account);
-                            sb.Append("Số tiền nạp : " + int.Parse(response.topup_value).ToString("N0"));
+                            sb.Append("Số tiền nạp : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
                     }
                     break;
@@ -869,7 +871,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                     sb.AppendLine("Số tiền g.dịch   : " + sAmount);
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
-                    sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                    sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                     sb.AppendLine("Mã đại lý nhận   : " + response.account_number2);
@@ -890,20 +892,20 @@ namespace BraleMex.Classes
                         case "80":
                             sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                            sb.AppendLine("Số thứ tự : " + response.ord.PadLeft(6, '0') + "; Số giao dịch: " + response.tracenumber);
+                            sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch: " + response.tracenumber);
                             sb.AppendLine("Mạng : " + response.product_type + "; Thời gian: " + ut.ReformatTransTime(response.transtime));
                             sb.AppendLine("Số ĐT Th.Toán    : " + response.topup_account);
-                            sb.Append("Số tiền Th.Toán  : " + int.Parse(response.topup_value).ToString("N0"));
+                            sb.Append("Số tiền Th.Toán  : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
                         default:
                             sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                            sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                            sb.AppendLine("Số thứ tự        : " + sOrd);
                             sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                             sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                             sb.AppendLine("Mạng             : " + response.product_type);
                             sb.AppendLine("Số ĐT Th.Toán    : " + response.topup_account);
-                            sb.Append("Số tiền Th.Toán  : " + int.Parse(response.topup_value).ToString("N0"));
+                            sb.Append("Số tiền Th.Toán  : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
                     }
                     break;
@@ -924,7 +926,7 @@ namespace BraleMex.Classes
                             case "80":
                                 sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                                 sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                                sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0') + "; Số giao dịch: " + response.tracenumber);
+                                sb.AppendLine("Số thứ tự        : " + sOrd + "; Số giao dịch: " + response.tracenumber);
                                 sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                                 sb.AppendLine("Loại thẻ         : " + response.product_type);
                                 sb.AppendLine("Mệnh giá         : " + (int.Parse(response.product_type.Substring(4)) * 1000).ToString("N0"));
@@ -933,7 +935,7 @@ namespace BraleMex.Classes
                             default:
                                 sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                                 sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                                sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                                sb.AppendLine("Số thứ tự        : " + sOrd);
                                 sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                                 sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                                 sb.AppendLine("Loại thẻ         : " + response.product_type);
@@ -955,7 +957,7 @@ namespace BraleMex.Classes
                         }
                         sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                         sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                        sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                        sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                         sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                         sb.AppendLine("Loại thẻ         : " + response.product_type);
@@ -973,7 +975,7 @@ namespace BraleMex.Classes
                         {
                             sb.AppendLine("Trạng thái       : " + response.state + " - " + response.message);
                         }
-                        sb.AppendLine("Số thứ tự        : " + response.ord.PadLeft(6, '0'));
+                        sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                         sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
                         sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
@@ -994,20 +996,20 @@ namespace BraleMex.Classes
                         case "80":
                             sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                            sb.AppendLine("Số thứ tự : " + response.ord.PadLeft(6, '0') + "; Số giao dịch : " + response.tracenumber);
+                            sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch : " + response.tracenumber);
                             sb.AppendLine("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
                             sb.AppendLine("Gói cước : " + response.product_type + "; Số điện thoại: " + response.topup_account);
-                            sb.Append("Số tiền nạp : " + int.Parse(response.topup_value).ToString("N0"));
+                            sb.Append("Số tiền nạp : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
                         default:
                             sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
-                            sb.AppendLine("Số thứ tự : " + response.ord.PadLeft(6, '0'));
+                            sb.AppendLine("Số thứ tự : " + sOrd);
                             sb.AppendLine("Số giao dịch : " + response.tracenumber);
                             sb.AppendLine("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
                             sb.AppendLine("Gói cước : " + response.product_type);
                             sb.AppendLine("Số điện thoại : " + response.topup_account);
-                            sb.Append("Số tiền nạp : " + int.Parse(response.topup_value).ToString("N0"));
+                            sb.Append("Số tiền nạp : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
                     }
                     break;
