@@ -66,6 +66,7 @@ namespace BraleMex.Tests
         [InlineData("1002003009 11112222333344 {0} 10000", "Số Serial chưa đúng, dòng 1")]
         [InlineData("10020030099X 11112222333344 {0} 10000", "Số Serial chưa đúng, dòng 1")]
         [InlineData("100200300999 1111222233334A {0} 10000", "Mã nạp tiền chưa đúng, dòng 1")]
+        [InlineData("100200300999 1111222233334 {0} 10000", "Mã nạp tiền chưa đúng, dòng 1")]
         [InlineData("100200300999 11112222333344 {1} 10000", "Ngày hết hạn thẻ chưa đúng, dòng 1")]
         [InlineData("100200300999 11112222333344 {0} 10000\n100200300999 21112222333344 {0} 10000", "Số serial hoặc mã nạp tiền bị trùng lặp, dòng 2")]
         [InlineData("100200300999 11112222333344 {0} 10000\n100200300998 11112222333344 {0} 10000", "Số serial hoặc mã nạp tiền bị trùng lặp, dòng 2")]

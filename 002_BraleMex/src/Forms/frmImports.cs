@@ -150,12 +150,15 @@ namespace BraleMex.Forms
             foreach (Control ctrl in arrCtrl)
             {
                 this.Controls.Remove(ctrl);
+                ctrl.BackgroundImage.Dispose();
+                ctrl.Dispose();
             }
             //Xoa hết Prices cũ: 
             arrCtrl = this.Controls.Find("btnPrices", false);
             foreach (Control ctrl in arrCtrl)
             {
                 this.Controls.Remove(ctrl);
+                ctrl.Dispose();
             }
 
             foreach (string key in Config.Dictionary_ProductInfo.Keys)
@@ -226,6 +229,7 @@ namespace BraleMex.Forms
             foreach (Control ctrl in arrCtrl)
             {
                 this.Controls.Remove(ctrl);
+                ctrl.Dispose();
             }
 
             foreach (string key in Config.Dictionary_ProductInfo.Keys)
@@ -436,7 +440,7 @@ namespace BraleMex.Forms
                                 {
                                     if (!li.pincode_length.Equals(serial_pincode.Length.ToString()))
                                     {
-                                        if (serial_pincode.Length == 14)
+                                        if (serial_pincode.Length != 14)
                                         {
                                             return false;
                                         }
@@ -697,6 +701,10 @@ namespace BraleMex.Forms
             catch (Exception err)
             {
                 richTextBox1.AppendText("Exception Occurred : " + err.Message, Color.Red);
+            }
+            finally
+            {
+                if (proc != null) proc.Dispose();
             }
         }
 
