@@ -638,7 +638,7 @@ namespace BraleMex.Forms
             filename = fileReceipt.FileName;
             utils.SetStatusText("File : " + filename);                        
             sw = new StreamWriter(filename, false);
-            line = "Serial\tCode\tExpDate\tOrd\tTrace";
+            line = "Serial\tCode\tExpDate\tFaceValue\tOrd\tTrace";
             sw.WriteLine(line);
             sw.Flush();
 
