@@ -313,15 +313,15 @@ namespace BraleMex.Classes
                     DirectoryInfo dir = new DirectoryInfo(Products_file.DirectoryName);
                     if (!dir.Exists)
                         Directory.CreateDirectory(Products_file.DirectoryName);
+                    // The raw response is parsed before the file is written, so a response that
+                    // does not parse is not cached.
+                    setDictionary_ProductInfo(response);
                     // The file holds the base64-encoded response, not raw XML despite its name.
                     // Anything reading it must decode it with base64Decode first, as the cached
                     // branch does.
                     StreamWriter sw = new StreamWriter(Products_file.FullName);
                     sw.Write(utils.base64Encode(response));
                     sw.Close();
-                    // The raw response is parsed here, not the encoded copy just written. The file
-                    // is written before parsing, so a bad response is still cached.
-                    setDictionary_ProductInfo(response);
                     // Must run after setDictionary_ProductInfo, because DownloadImagesFile walks
                     // Dictionary_ProductInfo.
                     DownloadImagesFile();
@@ -336,10 +336,10 @@ namespace BraleMex.Classes
                         DirectoryInfo dir = new DirectoryInfo(Products_file.DirectoryName);
                         if (!dir.Exists)
                             Directory.CreateDirectory(Products_file.DirectoryName);
+                        setDictionary_ProductInfo(response);
                         StreamWriter sw = new StreamWriter(Products_file.FullName);
                         sw.Write(utils.base64Encode(response));
                         sw.Close();
-                        setDictionary_ProductInfo(response);
                         DownloadImagesFile();
                     }
                     else
@@ -360,10 +360,10 @@ namespace BraleMex.Classes
                             DirectoryInfo dir = new DirectoryInfo(Products_file.DirectoryName);
                             if (!dir.Exists)
                                 Directory.CreateDirectory(Products_file.DirectoryName);
+                            setDictionary_ProductInfo(response);
                             StreamWriter sw = new StreamWriter(Products_file.FullName);
                             sw.Write(utils.base64Encode(response));
                             sw.Close();
-                            setDictionary_ProductInfo(response);
                             DownloadImagesFile();
                         }
                     }
@@ -440,12 +440,12 @@ namespace BraleMex.Classes
                     DirectoryInfo dir = new DirectoryInfo(TopupPrefix_file.DirectoryName);
                     if (!dir.Exists)
                         Directory.CreateDirectory(TopupPrefix_file.DirectoryName);
+                    setDictionary_TopupPrefix(response);
                     StreamWriter sw = new StreamWriter(TopupPrefix_file.FullName);
                     // The file stores the base64-encoded response. The cached branch decodes it
                     // before parsing.
                     sw.Write(utils.base64Encode(response));
                     sw.Close();
-                    setDictionary_TopupPrefix(response);
                 }
                 else
                 {
@@ -457,10 +457,10 @@ namespace BraleMex.Classes
                         DirectoryInfo dir = new DirectoryInfo(TopupPrefix_file.DirectoryName);
                         if (!dir.Exists)
                             Directory.CreateDirectory(TopupPrefix_file.DirectoryName);
+                        setDictionary_TopupPrefix(response);
                         StreamWriter sw = new StreamWriter(TopupPrefix_file.FullName);
                         sw.Write(utils.base64Encode(response));
                         sw.Close();
-                        setDictionary_TopupPrefix(response);
                     }
                     else
                     {
@@ -479,10 +479,10 @@ namespace BraleMex.Classes
                             DirectoryInfo dir = new DirectoryInfo(TopupPrefix_file.DirectoryName);
                             if (!dir.Exists)
                                 Directory.CreateDirectory(TopupPrefix_file.DirectoryName);
+                            setDictionary_TopupPrefix(response);
                             StreamWriter sw = new StreamWriter(TopupPrefix_file.FullName);
                             sw.Write(utils.base64Encode(response));
                             sw.Close();
-                            setDictionary_TopupPrefix(response);
                         }
                     }
                 }
@@ -517,12 +517,12 @@ namespace BraleMex.Classes
                     DirectoryInfo dir = new DirectoryInfo(Discount_file.DirectoryName);
                     if (!dir.Exists)
                         Directory.CreateDirectory(Discount_file.DirectoryName);
+                    setDictionary_Discount(response);
                     StreamWriter sw = new StreamWriter(Discount_file.FullName);
                     // The file stores the base64-encoded response. The cached branch decodes it
                     // before parsing.
                     sw.Write(utils.base64Encode(response));
                     sw.Close();
-                    setDictionary_Discount(response);
                 }
                 else
                 {
@@ -534,10 +534,10 @@ namespace BraleMex.Classes
                         DirectoryInfo dir = new DirectoryInfo(Discount_file.DirectoryName);
                         if (!dir.Exists)
                             Directory.CreateDirectory(Discount_file.DirectoryName);
+                        setDictionary_Discount(response);
                         StreamWriter sw = new StreamWriter(Discount_file.FullName);
                         sw.Write(utils.base64Encode(response));
                         sw.Close();
-                        setDictionary_Discount(response);
                     }
                     else
                     {
@@ -556,10 +556,10 @@ namespace BraleMex.Classes
                             DirectoryInfo dir = new DirectoryInfo(Discount_file.DirectoryName);
                             if (!dir.Exists)
                                 Directory.CreateDirectory(Discount_file.DirectoryName);
+                            setDictionary_Discount(response);
                             StreamWriter sw = new StreamWriter(Discount_file.FullName);
                             sw.Write(utils.base64Encode(response));
                             sw.Close();
-                            setDictionary_Discount(response);
                         }
                     }
                 }

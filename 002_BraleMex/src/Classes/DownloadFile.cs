@@ -31,10 +31,11 @@ namespace BraleMex.Classes
                     arrFileServer.Add(fileName.ToLower());
 
                     //Download the file from the URL and save it to specific local folder.
-                    WebClient webClient = new WebClient();
-                    Uri myUri = new Uri(urlFile);
-                    webClient.DownloadFile(myUri, saveFolder + fileName);
-                    webClient.Dispose();
+                    using (WebClient webClient = new WebClient())
+                    {
+                        Uri myUri = new Uri(urlFile);
+                        webClient.DownloadFile(myUri, saveFolder + fileName);
+                    }
 
                     isOk = true;
                 }                

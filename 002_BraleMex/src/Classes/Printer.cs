@@ -221,6 +221,7 @@ namespace BraleMex.Classes
             // The logo is drawn at 140 by 50, and y then moves 60 down to leave a 10 unit gap
             // under it.
             g.DrawImage(m, 20, 0, 140, 50);
+            m.Dispose();
             //logo
             y += 60;
             args.Graphics.DrawString("Mã nạp tiền :", new Font("Arial", 10, FontStyle.Bold), Brushes.Black, x, y);
@@ -256,8 +257,8 @@ namespace BraleMex.Classes
                 // edge of the printable area.
                 PrinterSettings printerSettings = new PrinterSettings();
                 printerSettings.PrinterName = GlobalVariables.A4_PRINTER_NAME;
-                // Only the name is set on this paper size; its width and height are given as 0.
-                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 0, 0);
+                // A4 in hundredths of an inch.
+                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 827, 1169);
                 printerSettings.DefaultPageSettings.Margins.Left = 0;
                 printerSettings.DefaultPageSettings.Margins.Right = 0;
                 printerSettings.DefaultPageSettings.Margins.Top = 0;
@@ -321,6 +322,7 @@ namespace BraleMex.Classes
                         // bad path stops the whole page.
                         m = Image.FromFile(product.image);
                         g.DrawImage(m, x + 40, y + 3, 120, 40);
+                        m.Dispose();
                         //logo
                         args.Graphics.DrawString(product.code, new Font("Arial", 12, FontStyle.Bold), Brushes.Black, x + 5, y + 45);
                         args.Graphics.DrawString(product.telco_name + " " + product.price, new Font("Arial", 10, FontStyle.Bold), Brushes.Black, x + 5, y + 65);
@@ -338,6 +340,7 @@ namespace BraleMex.Classes
                 y += height+3;
                 x = startX;
             }
+            p.Dispose();
         }
 
         /// <summary>
@@ -355,7 +358,7 @@ namespace BraleMex.Classes
             {
                 PrinterSettings printerSettings = new PrinterSettings();
                 printerSettings.PrinterName = GlobalVariables.A4_PRINTER_NAME;
-                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 0, 0);
+                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 827, 1169);
                 printerSettings.DefaultPageSettings.Margins.Left = 0;
                 printerSettings.DefaultPageSettings.Margins.Right = 0;
                 printerSettings.DefaultPageSettings.Margins.Top = 0;
@@ -415,6 +418,7 @@ namespace BraleMex.Classes
                         args.Graphics.DrawRectangle(p, x, y, width, height);
                         m = Image.FromFile(product.image);
                         g.DrawImage(m, x + 40, y + 3, 120, 40);
+                        m.Dispose();
                         //logo
                         args.Graphics.DrawString("Mã nạp tiền :", new Font("Arial", 10, FontStyle.Bold), Brushes.Black, x + 5, y + 45);
                         args.Graphics.DrawString(product.code, new Font("Arial", 12, FontStyle.Bold), Brushes.Black, x + 5, y + 65);
@@ -431,6 +435,7 @@ namespace BraleMex.Classes
                 y += height + 3;
                 x = startX;
             }
+            p.Dispose();
         }
 
         /// <summary>
@@ -448,7 +453,7 @@ namespace BraleMex.Classes
             {
                 PrinterSettings printerSettings = new PrinterSettings();
                 printerSettings.PrinterName = GlobalVariables.A4_PRINTER_NAME;
-                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 0, 0);
+                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 827, 1169);
                 printerSettings.DefaultPageSettings.Margins.Left = 0;
                 printerSettings.DefaultPageSettings.Margins.Right = 0;
                 printerSettings.DefaultPageSettings.Margins.Top = 0;
@@ -507,6 +512,7 @@ namespace BraleMex.Classes
                         args.Graphics.DrawRectangle(p, x, y, width, height);
                         m = Image.FromFile(product.image);
                         g.DrawImage(m, x + 40, y + 3, 120, 40);
+                        m.Dispose();
                         //logo
                         args.Graphics.DrawString("Mã nạp tiền :", new Font("Arial", 10, FontStyle.Bold), Brushes.Black, x + 5, y + 45);
                         args.Graphics.DrawString(product.code, new Font("Arial", 12, FontStyle.Bold), Brushes.Black, x + 5, y + 65);
@@ -523,6 +529,7 @@ namespace BraleMex.Classes
                 y += height + 3;
                 x = startX;
             }
+            p.Dispose();
         }
 
         /// <summary>
@@ -541,7 +548,7 @@ namespace BraleMex.Classes
             {
                 PrinterSettings printerSettings = new PrinterSettings();
                 printerSettings.PrinterName = GlobalVariables.A4_PRINTER_NAME;
-                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 0, 0);
+                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 827, 1169);
                 printerSettings.DefaultPageSettings.Margins.Left = 0;
                 printerSettings.DefaultPageSettings.Margins.Right = 0;
                 printerSettings.DefaultPageSettings.Margins.Top = 0;
@@ -603,6 +610,7 @@ namespace BraleMex.Classes
                         // The logo sits 10 in from the left so its 120 width still fits in the
                         // narrower box.
                         g.DrawImage(m, x + 10, y + 3, 120, 40);
+                        m.Dispose();
                         //logo
                         args.Graphics.DrawString("Mã nạp tiền :", new Font("Arial", 8, FontStyle.Bold), Brushes.Black, x + 5, y + 45);
                         args.Graphics.DrawString(product.code, new Font("Arial", 10, FontStyle.Bold), Brushes.Black, x + 5, y + 65);
@@ -619,6 +627,7 @@ namespace BraleMex.Classes
                 y += height + 3;
                 x = startX;
             }
+            p.Dispose();
         }
 
         /// <summary>
@@ -636,7 +645,7 @@ namespace BraleMex.Classes
             {
                 PrinterSettings printerSettings = new PrinterSettings();
                 printerSettings.PrinterName = GlobalVariables.A4_PRINTER_NAME;
-                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 0, 0);
+                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 827, 1169);
                 printerSettings.DefaultPageSettings.Margins.Left = 0;
                 printerSettings.DefaultPageSettings.Margins.Right = 0;
                 printerSettings.DefaultPageSettings.Margins.Top = 0;
@@ -692,6 +701,7 @@ namespace BraleMex.Classes
                         args.Graphics.DrawRectangle(p, x, y, width, height);
                         m = Image.FromFile(product.image);
                         g.DrawImage(m, x + 10, y + 3, 120, 40);
+                        m.Dispose();
                         //logo
                         args.Graphics.DrawString("Mã nạp tiền :", new Font("Arial", 8, FontStyle.Bold), Brushes.Black, x + 5, y + 45);
                         args.Graphics.DrawString(product.code, new Font("Arial", 10, FontStyle.Bold), Brushes.Black, x + 5, y + 65);
@@ -708,6 +718,7 @@ namespace BraleMex.Classes
                 y += height + 3;
                 x = startX;
             }
+            p.Dispose();
         }
 
         /// <summary>
@@ -726,7 +737,7 @@ namespace BraleMex.Classes
             {
                 PrinterSettings printerSettings = new PrinterSettings();
                 printerSettings.PrinterName = GlobalVariables.A4_PRINTER_NAME;
-                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 0, 0);
+                printerSettings.DefaultPageSettings.PaperSize = new PaperSize("A4", 827, 1169);
                 printerSettings.DefaultPageSettings.Margins.Left = 0;
                 printerSettings.DefaultPageSettings.Margins.Right = 0;
                 printerSettings.DefaultPageSettings.Margins.Top = 0;
@@ -786,6 +797,7 @@ namespace BraleMex.Classes
                         args.Graphics.DrawRectangle(p, x, y, width, height);
                         m = Image.FromFile(product.image);
                         g.DrawImage(m, x + 10, y + 3, 120, 40);
+                        m.Dispose();
                         //logo
                         args.Graphics.DrawString(product.code, new Font("Arial", 10, FontStyle.Bold), Brushes.Black, x + 5, y + 45);
                         args.Graphics.DrawString(product.telco_name + " " + product.price, new Font("Arial", 8, FontStyle.Bold), Brushes.Black, x + 5, y + 65);
@@ -801,6 +813,7 @@ namespace BraleMex.Classes
                 y += height + 3;
                 x = startX;
             }
+            p.Dispose();
         }
         #endregion
 

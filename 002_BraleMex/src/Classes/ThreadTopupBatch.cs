@@ -91,7 +91,7 @@ namespace BraleMex.Classes
                         })
                         );
                     ///01. Bat dau goi API
-                    TopupBatchObject.TOPUPBATCH_EXECUTING++;
+                    Interlocked.Increment(ref TopupBatchObject.TOPUPBATCH_EXECUTING);
                     remain_seconds = QUEUE_COUNT * GlobalVariables.NUMBER_OF_SECONDS_PER_TOPUP;
                     display_message = (QueueIndex + 1).ToString() + ". Đang nạp " + TopupBatchObject.TOPUPBATCH_EXECUTING.ToString() + "/" + TopupBatchObject.TOPUPBATCH_COUNT.ToString() + " -> " + topupObject.topup_account + " (Ctrl+Break = Dừng)...";
                     util.ShowWaitScreen(display_message + Environment.NewLine + "Dự kiến còn " + util.GetDuration(remain_seconds));
@@ -184,7 +184,7 @@ namespace BraleMex.Classes
                         else
                         {
                             //Quá trình nạp group sẽ tự dừng nếu có nhiều lỗi nạp liên tiếp (GlobalVariables.STOP_TOPUPBATCH_ERROR_COUNT)
-                            TopupBatchObject.ERROR_TOPUP_COUNT++;
+                            Interlocked.Increment(ref TopupBatchObject.ERROR_TOPUP_COUNT);
                             //Chờ xử lý nạp tiếp
                             util.ShowWaitScreen();
                             // Backs off after a failed top-up before the usual per-item delay
@@ -203,7 +203,7 @@ namespace BraleMex.Classes
                     textFileToWrite.WriteLine(writeLine);
                     textFileToWrite.Flush();
                     //Quá trình nạp group sẽ tự dừng nếu có nhiều lỗi nạp liên tiếp (GlobalVariables.STOP_TOPUPBATCH_ERROR_COUNT)
-                    TopupBatchObject.ERROR_TOPUP_COUNT++;
+                    Interlocked.Increment(ref TopupBatchObject.ERROR_TOPUP_COUNT);
                     //Chờ xử lý nạp tiếp
                     util.ShowWaitScreen();
                     Thread.Sleep(GlobalVariables.SLEEP_TIME_TOPUPBATCH_ERROR);

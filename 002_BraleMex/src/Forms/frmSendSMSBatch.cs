@@ -83,7 +83,7 @@ namespace BraleMex.Forms
                     {
                         // i counts rows already added, and the check runs before the current row
                         // is counted.
-                        if (i > GlobalVariables.MAXIMUM_EXCEL_ROWS)
+                        if (i >= GlobalVariables.MAXIMUM_EXCEL_ROWS)
                         {
                             this.Cursor = Cursors.Default;
                             MessageBox.Show("File có quá nhiều dữ liệu. Mỗi lần gửi tin nhắn từ file Excel không quá " + GlobalVariables.MAXIMUM_EXCEL_ROWS.ToString() + " dòng.");

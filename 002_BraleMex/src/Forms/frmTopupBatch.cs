@@ -72,7 +72,7 @@ namespace BraleMex.Forms
                 i = 0;
                 foreach (DataRow row in dtbl.Rows)
                 {
-                    if (i > GlobalVariables.MAXIMUM_EXCEL_ROWS)
+                    if (i >= GlobalVariables.MAXIMUM_EXCEL_ROWS)
                     {
                         this.Cursor = Cursors.Default;
                         MessageBox.Show("File có quá nhiều dữ liệu. Mỗi lần nạp tiền từ file Excel không quá " + GlobalVariables.MAXIMUM_EXCEL_ROWS.ToString() + " dòng.");
