@@ -11,5 +11,5 @@ export MONO_IOMAP=all PATH="$PWD/stubs:$PATH"
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 sleep 2
-cd 002_BraleMex/bin/Debug/net48
+cd BraleMex/bin/Debug/net48
 if [ -n "${DISPLAY:-}" ]; then mono BraleMex.exe; else xvfb-run -a mono BraleMex.exe; fi
