@@ -52,11 +52,11 @@ namespace BraleMex.Classes
 
         // Máy in
         public static string THERMAL_PRINTER_NAME = "";
-        public static string THERMAL_PRINTER_TYPE = "58";
+        public static string THERMAL_PRINTER_TYPE = PrintThermalType.PRINT_THERMAL58;
         public static string A4_PRINTER_NAME = "";
 
         // Kiểu in A4: 54|64
-        public static string PRINT_A4_TYPE = "54";
+        public static string PRINT_A4_TYPE = PrintA4Sizes.SIZE5X4;
 
         // Số dòng in A4
         public static int PRINT_A4_SIZE = 20;
@@ -150,7 +150,7 @@ namespace BraleMex.Classes
             // A '|' in the INI value becomes a line break on the receipt.
             PRINT_ADVERTISE2 = winINI.GetKeyValue("Options", "Advertise2", "").Replace("|", "\r\n");
 
-            PRINT_A4_TYPE = winINI.GetKeyValue("Options", "A4Size", "54");
+            PRINT_A4_TYPE = winINI.GetKeyValue("Options", "A4Size", PrintA4Sizes.SIZE5X4);
             // The A4 line count is the product of the first two digits, e.g. "54" gives 5*4=20 and
             // "64" gives 6*4=24. A value shorter than two characters or a non-digit throws, and
             // nothing here catches it.
@@ -158,13 +158,13 @@ namespace BraleMex.Classes
 
 
             // Any value other than exactly "80" falls back to 58.
-            if (winINI.GetKeyValue("Options", "PrintThermalType", "58").Equals("80"))
+            if (winINI.GetKeyValue("Options", "PrintThermalType", PrintThermalType.PRINT_THERMAL58).Equals(PrintThermalType.PRINT_THERMAL80))
             {
-                THERMAL_PRINTER_TYPE = "80";
+                THERMAL_PRINTER_TYPE = PrintThermalType.PRINT_THERMAL80;
             }
             else
             {
-                THERMAL_PRINTER_TYPE = "58";
+                THERMAL_PRINTER_TYPE = PrintThermalType.PRINT_THERMAL58;
             }
             
             // Lowercased first, so "True" or "TRUE" also enables it, and any other text disables

@@ -828,7 +828,7 @@ namespace BraleMex.Classes
                     }
                     switch (GlobalVariables.THERMAL_PRINTER_TYPE)
                     {
-                        case "80":
+                        case PrintThermalType.PRINT_THERMAL80:
                             sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch : " + response.tracenumber);
@@ -889,7 +889,7 @@ namespace BraleMex.Classes
                     }
                     switch (GlobalVariables.THERMAL_PRINTER_TYPE)
                     {
-                        case "80":
+                        case PrintThermalType.PRINT_THERMAL80:
                             sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch: " + response.tracenumber);
@@ -923,7 +923,7 @@ namespace BraleMex.Classes
                         }
                         switch (GlobalVariables.THERMAL_PRINTER_TYPE)
                         {
-                            case "80":
+                            case PrintThermalType.PRINT_THERMAL80:
                                 sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                                 sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                                 sb.AppendLine("Số thứ tự        : " + sOrd + "; Số giao dịch: " + response.tracenumber);
@@ -993,7 +993,7 @@ namespace BraleMex.Classes
                     }
                     switch (GlobalVariables.THERMAL_PRINTER_TYPE)
                     {
-                        case "80":
+                        case PrintThermalType.PRINT_THERMAL80:
                             sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch : " + response.tracenumber);
@@ -1031,7 +1031,7 @@ namespace BraleMex.Classes
             sb = new StringBuilder();
             switch (GlobalVariables.THERMAL_PRINTER_TYPE)
             {
-                case "80":
+                case PrintThermalType.PRINT_THERMAL80:
                     sb.AppendLine("Số Seri: " + prepaidObject.serial + "; Hết hạn: " + prepaidObject.expdate);
                     sb.AppendLine("CSKH: " + prepaidObject.hotline + "; CSKH ZENVILIA: " + prepaidObject.hotline_company);
                     sb.AppendLine("Cách Nạp tiền: " + prepaidObject.help_topup);
@@ -1075,13 +1075,13 @@ namespace BraleMex.Classes
             sb.AppendLine("Tên ĐL: " + ut.subString(prepaidObject.account_name, 0, 25));
             switch (GlobalVariables.PRINT_A4_TYPE)
             {
-                case "44":
-                case "54":
+                case PrintA4Sizes.SIZE4X4:
+                case PrintA4Sizes.SIZE5X4:
                     sb.AppendLine("CSKH : " + prepaidObject.hotline_company);
                     sb.AppendLine(prepaidObject.advertisment1);
                     break;
-                case "43":
-                case "53":
+                case PrintA4Sizes.SIZE4X3:
+                case PrintA4Sizes.SIZE5X3:
                     sb.AppendLine("CSKH : " + prepaidObject.hotline_company);
                     sb.AppendLine(prepaidObject.advertisment1);
                     sb.AppendLine(prepaidObject.advertisment2);
@@ -1168,22 +1168,22 @@ namespace BraleMex.Classes
                 printer.ListPrintA4 = listA4;
                 switch (GlobalVariables.PRINT_A4_TYPE)
                 {
-                    case "43":
+                    case PrintA4Sizes.SIZE4X3:
                         printer.PrintPrepaid4x3();
                         break;
-                    case "44":
+                    case PrintA4Sizes.SIZE4X4:
                         printer.PrintPrepaid4x4();
                         break;
-                    case "45":
+                    case PrintA4Sizes.SIZE4X5:
                         printer.PrintPrepaid4x5();
                         break;
-                    case "53":
+                    case PrintA4Sizes.SIZE5X3:
                         printer.PrintPrepaid5x3();
                         break;
-                    case "54":
+                    case PrintA4Sizes.SIZE5X4:
                         printer.PrintPrepaid5x4();
                         break;
-                    case "55":
+                    case PrintA4Sizes.SIZE5X5:
                         printer.PrintPrepaid5x5();
                         break;
                 }
