@@ -33,7 +33,7 @@ namespace Sollatro.Logging
 			wNewFolder = LOG_FOLDER;
 			if (!wNewFolder.EndsWith("\\")) wNewFolder += "\\";
 			wNewFolder += System.DateTime.Now.ToString("yyyyMM")+"\\";
-			DirectoryInfo wFolder = Directory.CreateDirectory(wNewFolder);
+			Directory.CreateDirectory(wNewFolder);
 			LogInfo log;
 							
 			//open file
@@ -62,7 +62,7 @@ namespace Sollatro.Logging
 					// The old file is closed only once the new day's file is open; until then
 					// entries go on to the old file and the open is tried again on the next pass.
 					try{
-						wFolder = Directory.CreateDirectory(wNewFolder);
+						Directory.CreateDirectory(wNewFolder);
 						StreamWriter wNewLogFile = new StreamWriter( wNewFolder + LOG_FILE_PREFIX + System.DateTime.Now.ToString("yyyyMMdd") + ".log",true);
 						LogFile.Close();
 						LogFile = wNewLogFile;
@@ -124,7 +124,7 @@ namespace Sollatro.Logging
 			wNewFolder = LOG_FOLDER;
 			if (!wNewFolder.EndsWith("\\")) wNewFolder += "\\";
 			wNewFolder += System.DateTime.Now.ToString("yyyyMM")+"\\";
-			DirectoryInfo wFolder = Directory.CreateDirectory(wNewFolder);
+			Directory.CreateDirectory(wNewFolder);
 			LogInfo log;
 							
 			//open file
@@ -149,7 +149,7 @@ namespace Sollatro.Logging
 					// The old file is closed only once the new day's file is open; until then
 					// entries go on to the old file and the open is tried again on the next pass.
 					try{
-						wFolder = Directory.CreateDirectory(wNewFolder);
+						Directory.CreateDirectory(wNewFolder);
 						StreamWriter wNewLogFile = new StreamWriter( wNewFolder + LOG_FILE_PREFIX + System.DateTime.Now.ToString("yyyyMMdd") + ".log",true);
 						LogFile.Close();
 						LogFile = wNewLogFile;

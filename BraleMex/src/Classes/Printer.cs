@@ -31,7 +31,6 @@ namespace BraleMex.Classes
         public void PrintTestPage(string PRINTER_NAME)
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string printer;
             string templateName;
 
@@ -98,15 +97,10 @@ namespace BraleMex.Classes
         public void PrintBalance()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string printer;
             string templateName;
 
-
-            printer = pDocPrint.PrinterSettings.PrinterName;
             templateName = "balance";
-            // This assignment overrides the default printer name read two lines above, so the
-            // receipt always goes to the configured thermal printer.
             printer = GlobalVariables.THERMAL_PRINTER_NAME;
 
             using (pd)
@@ -172,7 +166,6 @@ namespace BraleMex.Classes
         public void PrintPrepaidThermal()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string printer;
             string templateName;
 
@@ -245,7 +238,6 @@ namespace BraleMex.Classes
         public void PrintPrepaid4x5()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string templateName;
 
             // Throws when ListPrintA4 is empty, before any printer setup takes place.
@@ -349,7 +341,6 @@ namespace BraleMex.Classes
         public void PrintPrepaid4x4()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string templateName;
 
             templateName = "prepaid_" + ListPrintA4[0].tracenumber;
@@ -444,7 +435,6 @@ namespace BraleMex.Classes
         public void PrintPrepaid4x3()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string templateName;
 
             templateName = "prepaid_" + ListPrintA4[0].tracenumber;
@@ -539,7 +529,6 @@ namespace BraleMex.Classes
         public void PrintPrepaid5x4()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string templateName;
 
             templateName = "prepaid_" + ListPrintA4[0].tracenumber;
@@ -636,7 +625,6 @@ namespace BraleMex.Classes
         public void PrintPrepaid5x3()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string templateName;
 
             templateName = "prepaid_" + ListPrintA4[0].tracenumber;
@@ -728,7 +716,6 @@ namespace BraleMex.Classes
         public void PrintPrepaid5x5()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string templateName;
 
             templateName = "prepaid_" + ListPrintA4[0].tracenumber;
@@ -824,12 +811,9 @@ namespace BraleMex.Classes
         public void PrintTopup()
         {
             PrintDocument pd = new PrintDocument();
-            PrintDocument pDocPrint = new PrintDocument();
             string printer;
             string templateName;
 
-
-            printer = pDocPrint.PrinterSettings.PrinterName;
             templateName = "topup";
             printer = GlobalVariables.THERMAL_PRINTER_NAME;
 

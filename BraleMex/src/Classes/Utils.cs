@@ -37,9 +37,7 @@ namespace BraleMex.Classes
             while (hexvalue.Length > 0)
             {
                 string hexChar = hexvalue.Substring(0, 2);
-                int value = Convert.ToInt32(hexChar, 16);
-                char charValue = (char)value;
-                stringValue.Append(charValue);
+                stringValue.Append((char)Convert.ToInt32(hexChar, 16));
                 hexvalue = hexvalue.Substring(2);
             }
 
@@ -90,9 +88,7 @@ namespace BraleMex.Classes
             while (hexvalue.Length > 0)
             {
                 hexChar = hexvalue.Substring(0, 2);
-                int tmp = Convert.ToInt32(hexChar, 16);
-                byte charvalue = (byte)tmp;
-                value[x] = charvalue;
+                value[x] = (byte)Convert.ToInt32(hexChar, 16);
                 hexvalue = hexvalue.Substring(2);
                 x++;
             }
@@ -261,8 +257,7 @@ namespace BraleMex.Classes
         {
             if (data.Length == 0) return "";
 
-            byte[] encbuff = new Byte[data.Length - 1];
-            encbuff = System.Text.Encoding.UTF8.GetBytes(data);
+            byte[] encbuff = System.Text.Encoding.UTF8.GetBytes(data);
             string encoded = Convert.ToBase64String(encbuff);
             return encoded;
         }
@@ -1476,7 +1471,6 @@ namespace BraleMex.Classes
             {
                 MessageBox.Show("Không tạo được file " + filename.FullName + "\r\n" + ae.Message, MESSAGE.MESSAGE_TITLE_DEFAULT);
             }
-            filename = null;
         }
 
         public void LoadComboboxA4(ComboBox cbo)
@@ -1560,7 +1554,7 @@ namespace BraleMex.Classes
 
             try
             {
-                so = Convert.ToDecimal(strso.ToString());
+                so = Convert.ToDecimal(strso);
             }
             catch
             {
@@ -1642,7 +1636,7 @@ namespace BraleMex.Classes
 
             try
             {
-                so = Convert.ToDouble(strso.ToString());
+                so = Convert.ToDouble(strso);
             }
             catch
             {
@@ -1832,9 +1826,7 @@ namespace BraleMex.Classes
             while (hexvalue.Length > 0)
             {
                 hexChar = hexvalue.Substring(0, 2);
-                int tmp = Convert.ToInt32(hexChar, 16);
-                byte charvalue = (byte)tmp;
-                value[x] = charvalue;
+                value[x] = (byte)Convert.ToInt32(hexChar, 16);
                 hexvalue = hexvalue.Substring(2);
                 x++;
             }
