@@ -24,13 +24,13 @@ namespace BraleMex.Classes
         /// </summary>
         public RequestData(String xmlRequest)
         {
-            XmlSerializer xmlSearializer = new XmlSerializer(typeof(RequestData));
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(RequestData));
             TextReader reader = new StringReader(xmlRequest);
             
 
             // Deserialization produces a separate instance, so each property is copied onto this
             // one; an element missing from the XML leaves its property null.
-            RequestData obj = (RequestData)xmlSearializer.Deserialize(reader);
+            RequestData obj = (RequestData)xmlSerializer.Deserialize(reader);
             // When a property is added to the class it must also be copied here, or it will be
             // read from XML but dropped from objects built through this constructor.
             this.reqtype = obj.reqtype;
@@ -241,9 +241,9 @@ namespace BraleMex.Classes
         /// </summary>
         public String ToXmlString()
         {
-            XmlSerializer xmlSearializer = new XmlSerializer(typeof(RequestData));
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(RequestData));
             TextWriter writer = new StringWriter();
-            xmlSearializer.Serialize(writer, this);
+            xmlSerializer.Serialize(writer, this);
             return writer.ToString();
         }
     }

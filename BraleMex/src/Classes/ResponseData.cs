@@ -25,12 +25,12 @@ namespace BraleMex.Classes
         /// </summary>
         public ResponseData(string xmlResponse)
         {
-            XmlSerializer xmlSearializer = new XmlSerializer(typeof(ResponseData));
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(ResponseData));
             TextReader reader = new StringReader(xmlResponse);
 
 
             // Only values that are copied below appear on this instance.
-            ResponseData obj = (ResponseData)xmlSearializer.Deserialize(reader);
+            ResponseData obj = (ResponseData)xmlSerializer.Deserialize(reader);
 
             this.reqtype = obj.reqtype;
             this.sessionid = obj.sessionid;
@@ -257,9 +257,9 @@ namespace BraleMex.Classes
 
         public String ToXmlString()
         {
-            XmlSerializer xmlSearializer = new XmlSerializer(typeof(ResponseData));
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(ResponseData));
             TextWriter writer = new StringWriter();
-            xmlSearializer.Serialize(writer, this);
+            xmlSerializer.Serialize(writer, this);
             return writer.ToString();
         }
 
@@ -271,7 +271,7 @@ namespace BraleMex.Classes
         public string ToTopupBatchLine()
         {
             string line = "";
-            Utils ult = new Utils();
+            Utils util = new Utils();
             // Any exception while building the row, including one from base64Decode, is swallowed
             // and the method returns an empty string, so a failed row cannot be told apart from a
             // blank one.
@@ -291,7 +291,7 @@ namespace BraleMex.Classes
                     partnertrace + "\t" +
                     state + "\t" +
                     message + "\t" +
-                    ult.base64Decode(sms_content) + "\t" + 
+                    util.base64Decode(sms_content) + "\t" + 
                     product_type;
             }
             catch (Exception) 
@@ -309,7 +309,7 @@ namespace BraleMex.Classes
             // Same layout as the top-up row but with 10 columns: it has no top-up value, partner
             // trace or product type.
             string line = "";
-            Utils ult = new Utils();
+            Utils util = new Utils();
             // A failure while building the row yields an empty string, in the same way as
             // ToTopupBatchLine.
             try
@@ -325,7 +325,7 @@ namespace BraleMex.Classes
                     tracenumber + "\t" +
                     state + "\t" +
                     message + "\t" +
-                    ult.base64Decode(sms_content);
+                    util.base64Decode(sms_content);
             }
             catch (Exception)
             {
@@ -348,10 +348,10 @@ namespace BraleMex.Classes
             /// </summary>
             public products(String xml)
             {
-                XmlSerializer xmlSearializer = new XmlSerializer(typeof(products));
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(products));
                 TextReader reader = new StringReader(xml);
 
-                products obj = (products)xmlSearializer.Deserialize(reader);
+                products obj = (products)xmlSerializer.Deserialize(reader);
                 this.product = obj.product;
             }
 
@@ -364,9 +364,9 @@ namespace BraleMex.Classes
 
             public String ToXmlString()
             {
-                XmlSerializer xmlSearializer = new XmlSerializer(typeof(products));
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(products));
                 TextWriter writer = new StringWriter();
-                xmlSearializer.Serialize(writer, this);
+                xmlSerializer.Serialize(writer, this);
                 return writer.ToString();
             }
         }
@@ -388,10 +388,10 @@ namespace BraleMex.Classes
             /// </summary>
             public product(String xml)
             {
-                XmlSerializer xmlSearializer = new XmlSerializer(typeof(product));
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(product));
                 TextReader reader = new StringReader(xml);
 
-                product obj = (product)xmlSearializer.Deserialize(reader);
+                product obj = (product)xmlSerializer.Deserialize(reader);
                 this.serial = obj.serial;
                 this.code = obj.code;
                 this.expdate = obj.expdate;
@@ -405,9 +405,9 @@ namespace BraleMex.Classes
 
             public String ToXmlString()
             {
-                XmlSerializer xmlSearializer = new XmlSerializer(typeof(product));
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(product));
                 TextWriter writer = new StringWriter();
-                xmlSearializer.Serialize(writer, this);
+                xmlSerializer.Serialize(writer, this);
                 return writer.ToString();
             }
         }
