@@ -23,8 +23,6 @@ namespace BraleMex.Forms
 
         private void frmImports_Load(object sender, EventArgs e)
         {
-            Utils clsUtils = new Utils();
-           
             TOTAL_RECORDS = 0;
             lblTitle.Text = "";
            
