@@ -476,13 +476,12 @@ namespace BraleMex.Classes
             string sOrd = "";
             string sTrace = "";
             string sTransTime = "";
-            Utils ut = new Utils();
 
             if (response.balance != null) sBalance = double.Parse(response.balance, new CultureInfo("en-US")).ToString("N0");
             if (response.amount != null) sAmount = double.Parse(response.amount, new CultureInfo("en-US")).ToString("N0");
             if (response.ord != null) sOrd = response.ord.PadLeft(6, '0');
             if (response.tracenumber != null) sTrace = response.tracenumber;
-            if (response.transtime != null) sTransTime = ut.ReformatTransTime(response.transtime);
+            if (response.transtime != null) sTransTime = ReformatTransTime(response.transtime);
 
             sb = new StringBuilder();
             switch (trans_type)
@@ -502,7 +501,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.Append("Loại GD          : " + trans_type);
                     break;
                 case "balance":
@@ -540,7 +539,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Số GD Nhà mạng   : " + response.partnertrace);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.AppendLine("Mạng             : " + response.product_type);
                     sb.AppendLine("Tài khoản nạp    : " + response.topup_account);
                     if (response.state.Equals("0"))
@@ -550,7 +549,7 @@ namespace BraleMex.Classes
                     else
                     {
                         sb.AppendLine("Số tiền nạp      : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
-                        sb.Append("Nội dung Telco   : " + ut.base64Decode(response.sms_content));
+                        sb.Append("Nội dung Telco   : " + base64Decode(response.sms_content));
                     }
                     break;
                 case "simtransfer":
@@ -571,7 +570,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Số GD Nhà mạng   : " + response.partnertrace);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.AppendLine("Số SIM đa năng   : " + response.topup_account);
                     if (response.state.Equals("0"))
                     {
@@ -580,7 +579,7 @@ namespace BraleMex.Classes
                     else
                     {
                         sb.AppendLine("Số tiền nạp      : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
-                        sb.Append("Nội dung Telco   : " + ut.base64Decode(response.sms_content));
+                        sb.Append("Nội dung Telco   : " + base64Decode(response.sms_content));
                     }                    
                     break;
                 case "fundtransfer":
@@ -608,7 +607,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.AppendLine("Mã đại lý nhận   : " + response.account_number2);
                     sb.Append("Nội dung         : " + response.content);
                     break;
@@ -629,7 +628,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Số GD Nhà mạng   : " + response.partnertrace);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.AppendLine("Mạng             : " + response.product_type);
                     sb.AppendLine("Số ĐT Th.Toán    : " + response.topup_account);
                     if (response.state.Equals("0"))
@@ -639,7 +638,7 @@ namespace BraleMex.Classes
                     else
                     {
                         sb.AppendLine("Số tiền Th.Toán  : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
-                        sb.Append("Nội dung Telco   : " + ut.base64Decode(response.sms_content));
+                        sb.Append("Nội dung Telco   : " + base64Decode(response.sms_content));
                     }
                     break;
                 case "prepaid":
@@ -660,7 +659,7 @@ namespace BraleMex.Classes
                         sb.AppendLine("Số dư tài khoản  : " + sBalance);
                         sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                        sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                        sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                         sb.AppendLine("Loại thẻ         : " + response.product_type);
                         sb.AppendLine("Mệnh giá         : " + (int.Parse(response.product_type.Substring(4)) * 1000).ToString("N0"));
                         sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
@@ -682,7 +681,7 @@ namespace BraleMex.Classes
                         sb.AppendLine("Số dư tài khoản  : " + sBalance);
                         sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                        sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                        sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                         sb.AppendLine("Loại thẻ         : " + response.product_type);
                         sb.AppendLine("Mệnh giá         : " + (int.Parse(response.product_type.Substring(4)) * 1000).ToString("N0"));
                         sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
@@ -702,7 +701,7 @@ namespace BraleMex.Classes
                         sb.AppendLine("Số dư tài khoản  : " + sBalance);
                         sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                        sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                        sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                         sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
                     }
                     break;
@@ -722,9 +721,9 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.AppendLine("Số ĐT nhận       : " + response.topup_account);
-                    sb.Append("Nội dung         : " + ut.base64Decode(response.sms_content));
+                    sb.Append("Nội dung         : " + base64Decode(response.sms_content));
                     break;
                 case "topupdata":
                     sb.AppendLine("******* NẠP Data 3G/4G/5G *******");
@@ -743,7 +742,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
                     sb.AppendLine("Số GD Nhà mạng   : " + response.partnertrace);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.AppendLine("Gói cước         : " + response.provider_code + "/" + response.product_type);
                     sb.AppendLine("Số điện thoại    : " + response.topup_account);
                     if (response.state.Equals("0"))
@@ -753,7 +752,7 @@ namespace BraleMex.Classes
                     else
                     {
                         sb.AppendLine("Số tiền nạp      : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
-                        sb.Append("Nội dung Telco   : " + ut.base64Decode(response.sms_content));
+                        sb.Append("Nội dung Telco   : " + base64Decode(response.sms_content));
                     }
                     break;
             }
@@ -766,7 +765,6 @@ namespace BraleMex.Classes
             string sBalance = "";
             string sAmount = "";
             string sOrd = "";
-            Utils ut = new Utils();
 
             if (response.balance != null) sBalance = double.Parse(response.balance, new CultureInfo("en-US")).ToString("N0");
             if (response.amount != null) sAmount = double.Parse(response.amount, new CultureInfo("en-US")).ToString("N0");
@@ -790,7 +788,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.Append("Loại GD          : " + trans_type);
                     break;
                 case "balance":
@@ -808,7 +806,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số dư : " + sBalance);
                     sb.AppendLine("Số thứ tự : " + sOrd);
                     sb.AppendLine("Số giao dịch : " + response.tracenumber);
-                    sb.Append("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
+                    sb.Append("Thời gian GD : " + ReformatTransTime(response.transtime));
                     break;
                 case "topup":
                 case "topupbatch":
@@ -827,7 +825,7 @@ namespace BraleMex.Classes
                             sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch : " + response.tracenumber);
-                            sb.AppendLine("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
+                            sb.AppendLine("Thời gian GD : " + ReformatTransTime(response.transtime));
                             sb.AppendLine("Mạng : " + response.product_type + "; SĐT / TK nạp: " + response.topup_account);
                             sb.Append("Số tiền nạp : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
@@ -836,7 +834,7 @@ namespace BraleMex.Classes
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự : " + sOrd);
                             sb.AppendLine("Số giao dịch : " + response.tracenumber);
-                            sb.AppendLine("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
+                            sb.AppendLine("Thời gian GD : " + ReformatTransTime(response.transtime));
                             sb.AppendLine("Mạng : " + response.product_type);
                             sb.AppendLine("SĐT/TK nạp : " + response.topup_account);
                             sb.Append("Số tiền nạp : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
@@ -868,7 +866,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số dư tài khoản  : " + sBalance);
                     sb.AppendLine("Số thứ tự        : " + sOrd);
                     sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                    sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                    sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                     sb.AppendLine("Mã đại lý nhận   : " + response.account_number2);
                     sb.Append("Nội dung         : " + response.content);
                     break;
@@ -888,7 +886,7 @@ namespace BraleMex.Classes
                             sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch: " + response.tracenumber);
-                            sb.AppendLine("Mạng : " + response.product_type + "; Thời gian: " + ut.ReformatTransTime(response.transtime));
+                            sb.AppendLine("Mạng : " + response.product_type + "; Thời gian: " + ReformatTransTime(response.transtime));
                             sb.AppendLine("Số ĐT Th.Toán    : " + response.topup_account);
                             sb.Append("Số tiền Th.Toán  : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
@@ -897,7 +895,7 @@ namespace BraleMex.Classes
                             sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự        : " + sOrd);
                             sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                            sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                            sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                             sb.AppendLine("Mạng             : " + response.product_type);
                             sb.AppendLine("Số ĐT Th.Toán    : " + response.topup_account);
                             sb.Append("Số tiền Th.Toán  : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
@@ -922,7 +920,7 @@ namespace BraleMex.Classes
                                 sb.AppendLine("Mã đại lý        : " + GlobalVariables.ACCOUNT_INFO.accountid);
                                 sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                                 sb.AppendLine("Số thứ tự        : " + sOrd + "; Số giao dịch: " + response.tracenumber);
-                                sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                                sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                                 sb.AppendLine("Loại thẻ         : " + response.product_type);
                                 sb.AppendLine("Mệnh giá         : " + (int.Parse(response.product_type.Substring(4)) * 1000).ToString("N0"));
                                 sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
@@ -932,7 +930,7 @@ namespace BraleMex.Classes
                                 sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                                 sb.AppendLine("Số thứ tự        : " + sOrd);
                                 sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                                sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                                sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                                 sb.AppendLine("Loại thẻ         : " + response.product_type);
                                 sb.AppendLine("Mệnh giá         : " + (int.Parse(response.product_type.Substring(4)) * 1000).ToString("N0"));
                                 sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
@@ -954,7 +952,7 @@ namespace BraleMex.Classes
                         sb.AppendLine("Tên đại lý       : " + GlobalVariables.ACCOUNT_INFO.account_name);
                         sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                        sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                        sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                         sb.AppendLine("Loại thẻ         : " + response.product_type);
                         sb.AppendLine("Mệnh giá         : " + (int.Parse(response.product_type.Substring(4)) * 1000).ToString("N0"));
                         sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
@@ -972,7 +970,7 @@ namespace BraleMex.Classes
                         }
                         sb.AppendLine("Số thứ tự        : " + sOrd);
                         sb.AppendLine("Số giao dịch     : " + response.tracenumber);
-                        sb.AppendLine("Thời gian GD     : " + ut.ReformatTransTime(response.transtime));
+                        sb.AppendLine("Thời gian GD     : " + ReformatTransTime(response.transtime));
                         sb.Append("Số lượng         : " + int.Parse(response.quantity).ToString("N0"));
                     }
                     break;
@@ -992,7 +990,7 @@ namespace BraleMex.Classes
                             sb.AppendLine("Mã đại lý : " + GlobalVariables.ACCOUNT_INFO.accountid);
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự : " + sOrd + "; Số giao dịch : " + response.tracenumber);
-                            sb.AppendLine("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
+                            sb.AppendLine("Thời gian GD : " + ReformatTransTime(response.transtime));
                             sb.AppendLine("Gói cước : " + response.product_type + "; Số điện thoại: " + response.topup_account);
                             sb.Append("Số tiền nạp : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
                             break;
@@ -1001,7 +999,7 @@ namespace BraleMex.Classes
                             sb.AppendLine("Tên đại lý : " + GlobalVariables.ACCOUNT_INFO.account_name);
                             sb.AppendLine("Số thứ tự : " + sOrd);
                             sb.AppendLine("Số giao dịch : " + response.tracenumber);
-                            sb.AppendLine("Thời gian GD : " + ut.ReformatTransTime(response.transtime));
+                            sb.AppendLine("Thời gian GD : " + ReformatTransTime(response.transtime));
                             sb.AppendLine("Gói cước : " + response.product_type);
                             sb.AppendLine("Số điện thoại : " + response.topup_account);
                             sb.Append("Số tiền nạp : " + (int.Parse((response.topup_value == null || response.topup_value.Length == 0 ? "0" : response.topup_value))).ToString("N0"));
@@ -1021,7 +1019,6 @@ namespace BraleMex.Classes
 
         public string GetPrintTextPrepaidThermal(PrepaidObject prepaidObject)
         {
-            Utils ut = new Utils();
             StringBuilder sb;
             sb = new StringBuilder();
             switch (GlobalVariables.THERMAL_PRINTER_TYPE)
@@ -1032,7 +1029,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Cách Nạp tiền: " + prepaidObject.help_topup);
                     sb.AppendLine("Số GD: " + prepaidObject.tracenumber + "; Số TT: " + prepaidObject.ord);
                     sb.AppendLine("Mã Đại lý: " + prepaidObject.accountid + "; Thời gian: " + prepaidObject.transtime);
-                    sb.AppendLine("Tên ĐL: " + ut.subString(prepaidObject.account_name, 0, 25));
+                    sb.AppendLine("Tên ĐL: " + subString(prepaidObject.account_name, 0, 25));
                     sb.AppendLine(prepaidObject.advertisment1);
                     sb.AppendLine(prepaidObject.advertisment2);
                     break;
@@ -1045,7 +1042,7 @@ namespace BraleMex.Classes
                     sb.AppendLine("Số TT: " + prepaidObject.ord);
                     sb.AppendLine("Thời gian: " + prepaidObject.transtime);
                     sb.AppendLine("Mã Đại lý: " + prepaidObject.accountid);
-                    sb.AppendLine("Tên ĐL: " + ut.subString(prepaidObject.account_name, 0, 25));
+                    sb.AppendLine("Tên ĐL: " + subString(prepaidObject.account_name, 0, 25));
                     sb.AppendLine("CSKH: " + prepaidObject.hotline_company);
                     sb.AppendLine(prepaidObject.advertisment1);
                     sb.AppendLine(prepaidObject.advertisment2);
@@ -1056,7 +1053,6 @@ namespace BraleMex.Classes
 
         public string GetPrintTextPrepaidA4(PrepaidObject prepaidObject)
         {
-            Utils ut = new Utils();
             StringBuilder sb;
             sb = new StringBuilder();
             sb.AppendLine("Số Seri: " + prepaidObject.serial);
@@ -1067,7 +1063,7 @@ namespace BraleMex.Classes
             sb.AppendLine("Số TT: " + prepaidObject.ord);
             sb.AppendLine("Thời gian: " + prepaidObject.transtime);
             sb.AppendLine("Mã đại lý: " + prepaidObject.accountid);
-            sb.AppendLine("Tên ĐL: " + ut.subString(prepaidObject.account_name, 0, 25));
+            sb.AppendLine("Tên ĐL: " + subString(prepaidObject.account_name, 0, 25));
             switch (GlobalVariables.PRINT_A4_TYPE)
             {
                 case PrintA4Sizes.SIZE4X4:
@@ -1101,14 +1097,13 @@ namespace BraleMex.Classes
         public PrepaidObject CreatePrepaidObject(ResponseData response, int index, string serial, string code, string expdate)
         {
             PrepaidObject prepaidObject;
-            Utils ut = new Utils();
             ProductInfo product = Config.getProductInfo(response.product_type);
             prepaidObject = new PrepaidObject();
             prepaidObject.accountid = response.accountid;
             prepaidObject.account_name = GlobalVariables.ACCOUNT_INFO.account_name;
             prepaidObject.tracenumber = response.tracenumber;
-            prepaidObject.ord = ut.ReformatORD(response.ord) + "-" + index.ToString();
-            prepaidObject.transtime = ut.ReformatTransTime(response.transtime);
+            prepaidObject.ord = ReformatORD(response.ord) + "-" + index.ToString();
+            prepaidObject.transtime = ReformatTransTime(response.transtime);
             prepaidObject.product_type = response.product_type;
             prepaidObject.serial = serial;
             prepaidObject.code = code;
@@ -1333,9 +1328,8 @@ namespace BraleMex.Classes
 
         public void ProcessKickout()
         {
-            Utils ut = new Utils();
-            ut.SetStatusBalance("");
-            ut.SetStatusText("");
+            SetStatusBalance("");
+            SetStatusText("");
             MessageBox.Show("Tài khoản đã bị kick, bạn cần đăng nhập lại !");
             GlobalVariables.MAIN_FORM.Logout();
             GlobalVariables.MAIN_FORM.Login();
