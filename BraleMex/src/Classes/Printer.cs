@@ -74,10 +74,10 @@ namespace BraleMex.Classes
             {
                 string s;
                 // Get logo image to print
-                Image x = util.getImageFromFile(Application.StartupPath + "\\Default.png");
+                Image logo = util.getImageFromFile(Application.StartupPath + "\\Default.png");
                 // The logo is squeezed into a 170 by 60 box whatever its own size, which is why
                 // the text below starts at y 65.
-                g.DrawImage(x, 5, 5, 170, 60);
+                g.DrawImage(logo, 5, 5, 170, 60);
 
                 s = util.GetPrintTextTest() + "Máy in : " + args.PageSettings.PrinterSettings.PrinterName;
                 args.Graphics.DrawString(s, printFont, Brushes.Black, 0f, 65f);
@@ -135,8 +135,8 @@ namespace BraleMex.Classes
             {
                 string s;
                 // Get logo image to print
-                Image x = util.getImageFromFile(Application.StartupPath + "\\Default.png");
-                g.DrawImage(x, 5, 5, 170, 60);
+                Image logo = util.getImageFromFile(Application.StartupPath + "\\Default.png");
+                g.DrawImage(logo, 5, 5, 170, 60);
 
                 // The text comes from response.reqtype and response; a null response throws here
                 // and is reported through the catch below.
@@ -853,8 +853,8 @@ namespace BraleMex.Classes
             {
                 string s;
                 // Get logo image to print
-                Image x = util.getImageFromFile(Application.StartupPath + "\\Images\\" + response.product_type.Substring(0,4) + ".png");
-                g.DrawImage(x, 5, 5, 170, 60);
+                Image logo = util.getImageFromFile(Application.StartupPath + "\\Images\\" + response.product_type.Substring(0,4) + ".png");
+                g.DrawImage(logo, 5, 5, 170, 60);
 
                 s = util.GetPrintTextTransaction(response.reqtype, response, 0);
                 // Text starts at y 70, below the logo that reaches y 65.
